@@ -521,7 +521,7 @@ namespace IXLENIX.Morfis.Bll
                     {
                         // Value returns a 1-based object array, which is why CellsToText indexes
                         // from 1.
-                        object[,] EntireSheet = worksheet.Range[cellsRange].Value as object[,];
+                        object[,] EntireSheet = worksheet[cellsRange].get_Value() as object[,];
                         // Extra columns are ignored; too few block output with an error. The
                         // message shows the count minus one.
                         if (EntireSheet.GetLength(1) < columns.Count)
@@ -669,7 +669,7 @@ namespace IXLENIX.Morfis.Bll
             }
             // The same args object is shared and mutated, so handlers must copy values they keep.
             _processEventArgs.Message = message;
-            _processEventArgs.MessageType = isError ? MessageType.Error : MessageType.Warning;
+            _processEventArgs.MessageType = isError ? MessageType.Error : MessageType.Information;
             Error?.Invoke(this, _processEventArgs);
         }
         #endregion

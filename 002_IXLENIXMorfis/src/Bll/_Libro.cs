@@ -2,7 +2,6 @@ namespace IXLENIX.Morfis.Bll
 {
     using Microsoft.Office.Interop.Excel;
     using IXLENIX.Morfis.Dal;
-    using IXLENIX.Morfis.Dal.MorfisDataSetTableAdapters;
 
     public enum MessageType
     {
