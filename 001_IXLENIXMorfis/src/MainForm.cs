@@ -283,7 +283,7 @@ namespace IXLENIX.Morfis
 
             process.Processing += (sender, e) =>
             {
-                MainToolStripProgressBar.Value = e.CurrentStep / e.TotalSteps * 100;
+                MainToolStripProgressBar.Value = (int)(e.Progress * 100);
                 MainToolStripStatusLabel.Text = e.Message;
             };
 

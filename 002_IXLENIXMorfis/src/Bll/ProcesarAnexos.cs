@@ -464,7 +464,7 @@ namespace IXLENIX.Morfis.Bll
                 throw new FileNotFoundException($"El libro '{bookFilePath}' no fue encontrado. Pudo ser borrado o movido.", bookFilePath);
             }
 
-            Excel._Application xlApp = (Excel._Application)Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application"));
+            Excel._Application xlApp = (Excel._Application)Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
             Excel._Workbook xlBook = null;
 
             if (xlApp == null)
@@ -522,11 +522,11 @@ namespace IXLENIX.Morfis.Bll
                         // Value returns a 1-based object array, which is why CellsToText indexes
                         // from 1.
                         object[,] EntireSheet = worksheet[cellsRange].get_Value() as object[,];
-                        // Extra columns are ignored; too few block output with an error. The
-                        // message shows the count minus one.
+                        // Extra columns are ignored; too few block output with an error that
+                        // shows the expected and the found counts.
                         if (EntireSheet.GetLength(1) < columns.Count)
                         {
-                            OnError($"Error, verifique la cantidad de columnas, se esperaban {columns.Count} ({EntireSheet.GetLength(1) - 1})");
+                            OnError($"Error, verifique la cantidad de columnas, se esperaban {columns.Count} ({EntireSheet.GetLength(1)})");
                         }
                         else
                         {
