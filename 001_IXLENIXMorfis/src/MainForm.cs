@@ -177,6 +177,10 @@ namespace IXLENIX.Morfis
             // Index 2 places the date picker after the remove button and the submission-type combo
             // and before the process button.
             ProcessToolStrip.Items.Insert(2, dtpTsch);
+
+            // Mono leaves the last buttons of the main tool strip out of place until it is laid
+            // out once more.
+            MainTs.PerformLayout();
         }
 
         private void LoadMorfisService()
