@@ -45,10 +45,10 @@ namespace IXLENIX.Morfis
                 );
                 return;
             }
-            // The update target is the roaming AppData folder plus IXLENIX\MORFIS, for example
-            // ...\AppData\Roaming\IXLENIX\MORFIS.
+            // The update target is the schema folder that the main window reads, the roaming
+            // AppData folder plus IXLENIX\MORFIS2, for example ...\AppData\Roaming\IXLENIX\MORFIS2.
             var updatePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
-                + @"\IXLENIX\MORFIS";
+                + @"\IXLENIX\MORFIS2";
             var updateService = new MorfisUpdateService();
             try
             {
