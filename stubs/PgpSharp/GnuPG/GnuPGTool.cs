@@ -23,10 +23,10 @@ namespace PgpSharp.GnuPG
 
         static string FindOnPath()
         {
-            var names = Path.DirectorySeparatorChar == '\\' ? new[] { "gpg.exe" } : new[] { "gpg" };
+            var name = Path.DirectorySeparatorChar == '\\' ? "gpg.exe" : "gpg";
             var folders = (Environment.GetEnvironmentVariable("PATH") ?? "").Split(Path.PathSeparator);
             return folders.Where(f => f.Length > 0)
-                .SelectMany(f => names.Select(n => Path.Combine(f, n)))
+                .Select(f => Path.Combine(f, name))
                 .FirstOrDefault(File.Exists);
         }
     }
