@@ -1,8 +1,4 @@
-using System;
 using System.IO;
-using System.Linq;
-using System.Security;
-using System.Security.Cryptography;
 using IXLENIX.Morfis.Bll;
 using Xunit;
 
@@ -15,13 +11,6 @@ namespace IXLENIX.Morfis.Tests
     public class EncryptDecryptTests
     {
         readonly string _folder = Catalog.NewFolder();
-
-        static SecureString Secure(string text)
-        {
-            var secure = new SecureString();
-            text.ToList().ForEach(secure.AppendChar);
-            return secure;
-        }
 
         string EncryptWithHash(byte[] content)
         {
@@ -39,13 +28,9 @@ namespace IXLENIX.Morfis.Tests
 
             var datFile = EncryptWithHash(content);
 
-            using (var sha1 = SHA1.Create())
-            {
-                var hash = BitConverter.ToString(sha1.ComputeHash(File.ReadAllBytes(datFile))).Replace("-", "").ToLower();
-                Assert.Equal("envio_" + hash + ".dat", Path.GetFileName(datFile));
-            }
+            Assert.Equal("envio_" + GnuPgKeyring.Sha1Of(datFile) + ".dat", Path.GetFileName(datFile));
             var output = Path.Combine(_folder, "descifrado.zip");
-            new GnuPgWrapper().DecryptFile(datFile, output, Secure(GnuPgKeyring.Passphrase));
+            new GnuPgWrapper().DecryptFile(datFile, output, GnuPgKeyring.Secure(GnuPgKeyring.Passphrase));
             Assert.Equal(content, File.ReadAllBytes(output));
         }
 
@@ -55,7 +40,7 @@ namespace IXLENIX.Morfis.Tests
             var datFile = EncryptWithHash(new byte[] { 1, 2, 3 });
 
             Assert.Throws<GnuPgWrapperException>(() =>
-                new GnuPgWrapper().DecryptFile(datFile, Path.Combine(_folder, "descifrado.zip"), Secure("otra clave")));
+                new GnuPgWrapper().DecryptFile(datFile, Path.Combine(_folder, "descifrado.zip"), GnuPgKeyring.Secure("otra clave")));
         }
     }
 }

@@ -1,5 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Security;
+using System.Security.Cryptography;
 using IXLENIX.Morfis.Bll;
 using Xunit;
 
@@ -23,6 +27,24 @@ namespace IXLENIX.Morfis.Tests
         public void Dispose()
         {
             Run("gpgconf", "--kill gpg-agent");
+        }
+
+        public static SecureString Secure(string text)
+        {
+            var secure = new SecureString();
+            text.ToList().ForEach(secure.AppendChar);
+            return secure;
+        }
+
+        /// <summary>
+        /// The SHA-1 of a file in lowercase hex, worked out apart from the program's own code.
+        /// </summary>
+        public static string Sha1Of(string path)
+        {
+            using (var sha1 = SHA1.Create())
+            {
+                return BitConverter.ToString(sha1.ComputeHash(File.ReadAllBytes(path))).Replace("-", "").ToLower();
+            }
         }
 
         static void Run(string program, string arguments)

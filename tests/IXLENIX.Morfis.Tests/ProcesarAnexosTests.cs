@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Security;
-using System.Security.Cryptography;
 using IXLENIX.Morfis.Bll;
 using IXLENIX.Morfis.Bll.Services;
 using IXLENIX.Morfis.Poco;
@@ -75,16 +73,10 @@ namespace IXLENIX.Morfis.Tests
             Assert.False(process.EndWithErrors, string.Join("\n", _messages));
             Assert.Empty(Directory.GetFiles(_workFolder, "*.txt"));
             var datFile = Assert.Single(Directory.GetFiles(_workFolder, "*.dat"));
-            using (var sha1 = SHA1.Create())
-            {
-                var hash = BitConverter.ToString(sha1.ComputeHash(File.ReadAllBytes(datFile))).Replace("-", "").ToLower();
-                Assert.Equal("BU_20240131_20240205_101500_" + hash + ".dat", Path.GetFileName(datFile));
-            }
+            Assert.Equal("BU_20240131_20240205_101500_" + GnuPgKeyring.Sha1Of(datFile) + ".dat", Path.GetFileName(datFile));
 
             var zipFile = Path.Combine(_workFolder, "submission.zip");
-            var passphrase = new SecureString();
-            GnuPgKeyring.Passphrase.ToList().ForEach(passphrase.AppendChar);
-            new GnuPgWrapper().DecryptFile(datFile, zipFile, passphrase);
+            new GnuPgWrapper().DecryptFile(datFile, zipFile, GnuPgKeyring.Secure(GnuPgKeyring.Passphrase));
             using (var zip = ZipFile.OpenRead(zipFile))
             {
                 Assert.Equal(new[] { "Cartera.txt", "Clientes.txt" }, zip.Entries.Select(e => e.Name).OrderBy(n => n).ToArray());
