@@ -80,8 +80,14 @@ namespace IXLENIX.Morfis
             var outputFile = Path.GetDirectoryName(filePath) + @"\"
                 + Path.GetFileNameWithoutExtension(filePath)
                 + ".zip";
-            gpgW.DecryptFile(filePath, outputFile, passphrase);
-            gpgW.Dispose();
+            try
+            {
+                gpgW.DecryptFile(filePath, outputFile, passphrase);
+            }
+            finally
+            {
+                gpgW.Dispose();
+            }
         }
 
         private void EncryptDecryptForm_Load(object sender, EventArgs e)

@@ -7,11 +7,10 @@ namespace IXLENIX.Morfis.Dal
     public class SqlServer : IDisposable
     {
         /// <summary>
-        /// This field is static, so every instance shares one connection. It is opened with the
-        /// connection string of whichever instance first calls Open, and disposing any instance
-        /// closes it for all of them.
+        /// Each instance has its own connection, opened with its own connection string and closed
+        /// by its own Dispose.
         /// </summary>
-        private static SqlConnection sqlConnection;
+        private SqlConnection sqlConnection;
 
         private string connectionString = "";
 
@@ -33,10 +32,18 @@ namespace IXLENIX.Morfis.Dal
         /// <param name="parameters">The parameters to pass to the store procedure</param>
         public void FillDataTable(DataTable table, string storeProcedureName, params object[] parameters)
         {
-            SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(GetCommand(storeProcedureName, parameters));
-            // Fill appends rows to whatever the table already holds.
-            sqlDataAdapter.Fill(table);
-            sqlDataAdapter.Dispose();
+            SqlCommand sqlCommand = GetCommand(storeProcedureName, parameters);
+            SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(sqlCommand);
+            try
+            {
+                // Fill appends rows to whatever the table already holds.
+                sqlDataAdapter.Fill(table);
+            }
+            finally
+            {
+                sqlDataAdapter.Dispose();
+                sqlCommand.Dispose();
+            }
         }
 
         /// <summary>

@@ -40,6 +40,19 @@ namespace IXLENIX.Morfis.Tests
         }
 
         [Fact]
+        public void FirstUpdateIntoAFolderWithoutCatalogWritesIt()
+        {
+            using (var server = new CatalogServer(SERVICE, "morfis", "secreto", Catalog.Write(Catalog.NewFolder())))
+            using (var update = new MorfisUpdateService())
+            {
+                server.Start();
+                update.UpdateMorfis(_folder, "morfis", "secreto");
+            }
+
+            Assert.Equal(new[] { "dsMORFIS.xml" }, Directory.GetFiles(_folder).Select(Path.GetFileName).ToArray());
+        }
+
+        [Fact]
         public void ServiceThatIsNotRunningIsNotFound()
         {
             using (var update = new MorfisUpdateService())

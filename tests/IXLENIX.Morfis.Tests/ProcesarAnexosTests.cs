@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -91,6 +92,45 @@ namespace IXLENIX.Morfis.Tests
             {
                 return reader.ReadToEnd().Replace("\r\n", "\n");
             }
+        }
+
+        [Fact]
+        public void FailedEncryptionLeavesNoTextFilesAndTheNextRunUnderTheSameNameStillWorks()
+        {
+            var process = NewProcess(CatalogSheets());
+            process.SisbanfMail = "regulador";
+
+            Assert.Throws<GnuPgWrapperException>(() => process.Process(new[] { Book("Anexos.xlsx") }, "BU"));
+            Assert.Empty(Directory.GetFiles(_workFolder, "*.txt"));
+
+            process.SisbanfMail = GnuPgKeyring.Recipient;
+            process.Process(new[] { Book("Anexos.xlsx") }, "BU");
+
+            var datFile = Assert.Single(Directory.GetFiles(_workFolder, "BU_*.dat"));
+            var zipFile = Path.Combine(_workFolder, "submission.zip");
+            new GnuPgWrapper().DecryptFile(datFile, zipFile, GnuPgKeyring.Secure(GnuPgKeyring.Passphrase));
+            using (var zip = ZipFile.OpenRead(zipFile))
+            {
+                Assert.Equal("10|123456789012\n11|5\n", Read(zip, "Clientes.txt"));
+            }
+        }
+
+        [Fact]
+        public void ExcelThatTheUserOpensWhileProcessingIsLeftRunning()
+        {
+            var excel = Path.Combine(Catalog.NewFolder(), "Excel");
+            File.Copy("/bin/sleep", excel);
+            Process usersExcel = null;
+            var sheets = CatalogSheets();
+            sheets.Add(Sheet("Resumen", Column("numeric")));
+            var process = NewProcess(sheets);
+            process.Error += (sender, e) =>
+                usersExcel = Process.Start(new ProcessStartInfo(excel, "30") { UseShellExecute = false });
+
+            process.Process(new[] { Book("Anexos.xlsx") }, "BU");
+
+            Assert.False(usersExcel.HasExited);
+            usersExcel.Kill();
         }
 
         [Fact]

@@ -373,37 +373,43 @@ namespace IXLENIX.Morfis.Bll
             string datFile = _workFolder + "\\" + finalFileName + ".dat";
 
             OnProcessing("Iniciando proceso");
-            ProcessBooks(bookList);
-
-            //Si hay algún error, no comprime, ni encripta ni genera el Hash, elimina los archivos como limpie y termina.
-            if (!AreThereTextFiles(_workFolder))
+            try
             {
-                _processEventArgs.SheetName = "";
-                _processEventArgs.Cell = "";
-                OnError("No se procesó ningún archivo.", true);
-            }
+                ProcessBooks(bookList);
 
-            if (_hasErrors == false)
+                //Si hay algún error, no comprime, ni encripta ni genera el Hash, elimina los archivos como limpie y termina.
+                if (!AreThereTextFiles(_workFolder))
+                {
+                    _processEventArgs.SheetName = "";
+                    _processEventArgs.Cell = "";
+                    OnError("No se procesó ningún archivo.", true);
+                }
+
+                if (_hasErrors == false)
+                {
+                    _processEventArgs.CurrentStep++;
+                    OnProcessing("Comprimiendo archivos.");
+                    // Replaces a zip of the same name left by an earlier run.
+                    CompressFiles(_workFolder, zipFile, "*.txt");
+
+                    _processEventArgs.CurrentStep++;
+                    OnProcessing("Cifrando archivo.");
+                    //LANZA UNA EXCEPCIÓN SI GPG NO FUNCIONA
+                    EncryptFile(zipFile, datFile, this.SisbanfMail);
+
+                    _processEventArgs.CurrentStep++;
+                    OnProcessing("Calculando hash.");
+                    AddHashToFileName(datFile);
+                }
+            }
+            finally
             {
                 _processEventArgs.CurrentStep++;
-                OnProcessing("Comprimiendo archivos.");
-                // ZipArchiveMode.Create fails if the zip file already exists.
-                CompressFiles(_workFolder, zipFile, "*.txt");
-
-                _processEventArgs.CurrentStep++;
-                OnProcessing("Cifrando archivo.");
-                //LANZA UNA EXCEPCIÓN SI GPG NO FUNCIONA
-                EncryptFile(zipFile, datFile, this.SisbanfMail);
-
-                _processEventArgs.CurrentStep++;
-                OnProcessing("Calculando hash.");
-                AddHashToFileName(datFile);
+                OnProcessing("Limpiando temporales.");
+                // Text files are deleted even when a step above throws, so the next run does not
+                // append to them; the .zip is left in the work folder.
+                DeleteFiles(_workFolder, "*.txt");
             }
-
-            _processEventArgs.CurrentStep++;
-            OnProcessing("Limpiando temporales.");
-            // Text files are deleted even on success; the .zip is left in the work folder.
-            DeleteFiles(_workFolder, "*.txt");
 
             _processEventArgs.CurrentStep++;
             OnProcessing("Finalizado");
@@ -452,8 +458,8 @@ namespace IXLENIX.Morfis.Bll
         {
             string outputFile;
             string cellsRange;
-            // Taken before Excel starts so cleanup kills only Excel processes started since, which
-            // may include ones the user opened.
+            // Taken before Excel starts; with the time taken once it has started, cleanup kills only
+            // the Excel process started in between, not one the user opens meanwhile.
             DateTime timeStamp = DateTime.Now;
             Excel._Worksheet worksheet;
             IList<Estructura> columns = null;
@@ -465,6 +471,7 @@ namespace IXLENIX.Morfis.Bll
             }
 
             Excel._Application xlApp = (Excel._Application)Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
+            DateTime excelStarted = DateTime.Now;
             Excel._Workbook xlBook = null;
 
             if (xlApp == null)
@@ -558,7 +565,7 @@ namespace IXLENIX.Morfis.Bll
                     var excelProcess = System.Diagnostics.Process.GetProcessesByName("Excel");
                     foreach (var process in excelProcess)
                     {
-                        if (process.StartTime >= timeStamp)
+                        if (process.StartTime >= timeStamp && process.StartTime <= excelStarted)
                         {
                             process.Kill();
                         }
@@ -580,11 +587,12 @@ namespace IXLENIX.Morfis.Bll
         /// <param name="fileMask">ej: *.txt</param>
         public void CompressFiles(string sourceFolder, string zipFilePath, string fileMask)
         {
+            ZipArchive archiveFile = null;
             try
             {
-                // If an entry fails, the archive is never disposed and the file stays locked and
-                // incomplete.
-                ZipArchive archiveFile = ZipFile.Open(zipFilePath, ZipArchiveMode.Create);
+                // Create mode fails on an existing file, so a zip of the same name is removed first.
+                File.Delete(zipFilePath);
+                archiveFile = ZipFile.Open(zipFilePath, ZipArchiveMode.Create);
                 foreach (string filePath in Directory.EnumerateFiles(sourceFolder, fileMask))
                 {
                     archiveFile.CreateEntryFromFile(filePath, Path.GetFileName(filePath), CompressionLevel.Optimal);
@@ -595,6 +603,11 @@ namespace IXLENIX.Morfis.Bll
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                // Reached with the archive still open only when an entry failed.
+                archiveFile?.Dispose();
             }
         }
 
@@ -611,8 +624,14 @@ namespace IXLENIX.Morfis.Bll
             {
                 RecipientMail = sisbanfMail
             };
-            pgp.EncrytpFile(inputFile, outputfile);
-            pgp.Dispose();
+            try
+            {
+                pgp.EncrytpFile(inputFile, outputfile);
+            }
+            finally
+            {
+                pgp.Dispose();
+            }
         }
 
         /// <summary>

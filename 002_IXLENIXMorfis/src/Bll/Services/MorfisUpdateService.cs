@@ -24,12 +24,16 @@ namespace IXLENIX.Morfis.Bll.Services
 
         public void Dispose()
         {
-            // Close on a faulted channel throws, so faulted clients are only dropped.
+            // Close on a faulted channel throws, so faulted clients are aborted instead.
             if (_morfisClient?.State != CommunicationState.Closed)
             {
                 if (_morfisClient?.State != CommunicationState.Faulted)
                 {
                     _morfisClient?.Close();
+                }
+                else
+                {
+                    _morfisClient.Abort();
                 }
             }
             _morfisClient = null;
@@ -76,6 +80,8 @@ namespace IXLENIX.Morfis.Bll.Services
                     return serverCertificateHash == certificateHash;
                 });
 
+                // A client left by an earlier call is closed before it is replaced.
+                Dispose();
                 _morfisClient = new MorfisServiceClient();
                 string fileName = $"{dataDirectory}\\dsMORFIS.xml";
 
@@ -87,13 +93,12 @@ namespace IXLENIX.Morfis.Bll.Services
                 // existing XML intact.
                 MorfisDataSet newMorfisDataSet = _morfisClient.GetMorfisData();
 
-                if (MakeDataBackup)
+                // A first download has no XML to back up yet.
+                if (MakeDataBackup && File.Exists(fileName))
                 {
                     // Second-resolution timestamp; two updates in the same second collide and Move
                     // throws.
                     string oldFileName = $"{dataDirectory}\\dsMORFIS_{DateTime.Now.ToString("yyyyMMdd_HHmmss")}.xml";
-                    // Throws FileNotFoundException if no XML exists yet, so a first-time download
-                    // with backup enabled fails.
                     File.Move(fileName, oldFileName);
                 }
 
