@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using IXLENIX.Morfis.Bll;
 using IXLENIX.Morfis.Bll.Services;
 using IXLENIX.Morfis.Poco;
@@ -125,7 +126,11 @@ namespace IXLENIX.Morfis.Tests
             sheets.Add(Sheet("Resumen", Column("numeric")));
             var process = NewProcess(sheets);
             process.Error += (sender, e) =>
+            {
+                // Process start times are read to the clock tick, so the user comes a little later.
+                Thread.Sleep(100);
                 usersExcel = Process.Start(new ProcessStartInfo(excel, "30") { UseShellExecute = false });
+            };
 
             process.Process(new[] { Book("Anexos.xlsx") }, "BU");
 
