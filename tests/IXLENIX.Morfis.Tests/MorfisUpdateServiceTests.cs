@@ -15,18 +15,26 @@ namespace IXLENIX.Morfis.Tests
 
         readonly string _folder = Catalog.NewFolder();
 
-        [Fact]
-        public void UpdateWritesTheServedCatalogAndKeepsTheOldOne()
+        /// <summary>
+        /// Updates the folder from a service that serves the tests' catalog.
+        /// </summary>
+        void UpdateFromTheService()
         {
-            File.WriteAllText(Path.Combine(_folder, "dsMORFIS.xml"),
-                "<MorfisDataSet><SISBANF_C_Institucion><id_institucion>0</id_institucion></SISBANF_C_Institucion></MorfisDataSet>");
-
             using (var server = new CatalogServer(SERVICE, "morfis", "secreto", Catalog.Write(Catalog.NewFolder())))
             using (var update = new MorfisUpdateService())
             {
                 server.Start();
                 update.UpdateMorfis(_folder, "morfis", "secreto");
             }
+        }
+
+        [Fact]
+        public void UpdateWritesTheServedCatalogAndKeepsTheOldOne()
+        {
+            File.WriteAllText(Path.Combine(_folder, "dsMORFIS.xml"),
+                "<MorfisDataSet><SISBANF_C_Institucion><id_institucion>0</id_institucion></SISBANF_C_Institucion></MorfisDataSet>");
+
+            UpdateFromTheService();
 
             var backup = Assert.Single(Directory.GetFiles(_folder, "dsMORFIS_*.xml"));
             Assert.Matches(@"dsMORFIS_\d{8}_\d{6}\.xml$", backup);
@@ -42,12 +50,7 @@ namespace IXLENIX.Morfis.Tests
         [Fact]
         public void FirstUpdateIntoAFolderWithoutCatalogWritesIt()
         {
-            using (var server = new CatalogServer(SERVICE, "morfis", "secreto", Catalog.Write(Catalog.NewFolder())))
-            using (var update = new MorfisUpdateService())
-            {
-                server.Start();
-                update.UpdateMorfis(_folder, "morfis", "secreto");
-            }
+            UpdateFromTheService();
 
             Assert.Equal(new[] { "dsMORFIS.xml" }, Directory.GetFiles(_folder).Select(Path.GetFileName).ToArray());
         }

@@ -77,14 +77,19 @@ namespace IXLENIX.Morfis.Tests
             var datFile = Assert.Single(Directory.GetFiles(_workFolder, "*.dat"));
             Assert.Equal("BU_20240131_20240205_101500_" + GnuPgKeyring.Sha1Of(datFile) + ".dat", Path.GetFileName(datFile));
 
-            var zipFile = Path.Combine(_workFolder, "submission.zip");
-            new GnuPgWrapper().DecryptFile(datFile, zipFile, GnuPgKeyring.Secure(GnuPgKeyring.Passphrase));
-            using (var zip = ZipFile.OpenRead(zipFile))
+            using (var zip = Decrypted(datFile))
             {
                 Assert.Equal(new[] { "Cartera.txt", "Clientes.txt" }, zip.Entries.Select(e => e.Name).OrderBy(n => n).ToArray());
                 Assert.Equal("\"A001\"|1500.5|20240131\n\"B02\"|20|20240229\n", Read(zip, "Cartera.txt"));
                 Assert.Equal("10|123456789012\n11|5\n", Read(zip, "Clientes.txt"));
             }
+        }
+
+        ZipArchive Decrypted(string datFile)
+        {
+            var zipFile = Path.Combine(_workFolder, "submission.zip");
+            new GnuPgWrapper().DecryptFile(datFile, zipFile, GnuPgKeyring.Secure(GnuPgKeyring.Passphrase));
+            return ZipFile.OpenRead(zipFile);
         }
 
         static string Read(ZipArchive zip, string name)
@@ -108,9 +113,7 @@ namespace IXLENIX.Morfis.Tests
             process.Process(new[] { Book("Anexos.xlsx") }, "BU");
 
             var datFile = Assert.Single(Directory.GetFiles(_workFolder, "BU_*.dat"));
-            var zipFile = Path.Combine(_workFolder, "submission.zip");
-            new GnuPgWrapper().DecryptFile(datFile, zipFile, GnuPgKeyring.Secure(GnuPgKeyring.Passphrase));
-            using (var zip = ZipFile.OpenRead(zipFile))
+            using (var zip = Decrypted(datFile))
             {
                 Assert.Equal("10|123456789012\n11|5\n", Read(zip, "Clientes.txt"));
             }
