@@ -703,7 +703,7 @@ namespace IXLENIX.Morfis
             // ProcessFilesTbs
             // 
             this.ProcessFilesTbs.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.ProcessFilesTbs.Image = global::IXLENIX.Morfis.Properties.Resources.tool_proccess;
+            this.ProcessFilesTbs.Image = global::IXLENIX.Morfis.Properties.Resources.tool_process;
             this.ProcessFilesTbs.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ProcessFilesTbs.Name = "ProcessFilesTbs";
             this.ProcessFilesTbs.Size = new System.Drawing.Size(23, 22);

@@ -69,7 +69,7 @@ namespace IXLENIX.Morfis
                     MessageBoxButtons.OK
                 );
             }
-            catch (UpdateServiceExcepction ex)
+            catch (UpdateServiceException ex)
             {
                 // The service's own message is shown to the user as it stands.
                 MainForm.WriteException(ex);

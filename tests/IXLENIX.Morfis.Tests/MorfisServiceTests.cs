@@ -23,8 +23,8 @@ namespace IXLENIX.Morfis.Tests
                     equivalencias.Select(e => e.ToString()).ToArray());
                 Assert.Equal(new[] { "codigo", "monto", "fecha" },
                     equivalencias[0].Columnas.Select(c => c.ColumnName).ToArray());
-                Assert.Equal(5, equivalencias[0].Columnas[0].CharacterMaximunLength);
-                Assert.Null(equivalencias[0].Columnas[1].CharacterMaximunLength);
+                Assert.Equal(5, equivalencias[0].Columnas[0].CharacterMaximumLength);
+                Assert.Null(equivalencias[0].Columnas[1].CharacterMaximumLength);
                 Assert.Equal(new[] { "cliente", "cuenta" },
                     equivalencias[1].Columnas.Select(c => c.ColumnName).ToArray());
                 Assert.Equal("tasa", Assert.Single(equivalencias[2].Columnas).ColumnName);

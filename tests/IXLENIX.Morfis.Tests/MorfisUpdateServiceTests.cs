@@ -43,7 +43,7 @@ namespace IXLENIX.Morfis.Tests
             {
                 Assert.Equal(7, Assert.Single(service.Instituciones).Id);
                 Assert.Equal(new[] { "Mensual", "Diario" }, service.TipoEnvios.Select(t => t.Descripcion).ToArray());
-                Assert.Equal(new int?[] { 5, null, null }, service.Equivalencias[0].Columnas.Select(c => c.CharacterMaximunLength).ToArray());
+                Assert.Equal(new int?[] { 5, null, null }, service.Equivalencias[0].Columnas.Select(c => c.CharacterMaximumLength).ToArray());
             }
         }
 
@@ -60,7 +60,7 @@ namespace IXLENIX.Morfis.Tests
         {
             using (var update = new MorfisUpdateService())
             {
-                var error = Assert.Throws<UpdateServiceExcepction>(() => update.UpdateMorfis(_folder, "morfis", "secreto"));
+                var error = Assert.Throws<UpdateServiceException>(() => update.UpdateMorfis(_folder, "morfis", "secreto"));
                 Assert.Equal("El servicio no se encontró.", error.Message);
             }
         }

@@ -30,7 +30,7 @@ namespace IXLENIX.Morfis.Tests
 
         static Estructura Column(string dataType, int? maximumLength = null)
         {
-            return new Estructura { DataType = dataType, CharacterMaximunLength = maximumLength };
+            return new Estructura { DataType = dataType, CharacterMaximumLength = maximumLength };
         }
 
         /// <summary>

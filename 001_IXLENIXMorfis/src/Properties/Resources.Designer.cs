@@ -75,9 +75,9 @@ namespace IXLENIX.Morfis.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap tool_proccess {
+        internal static System.Drawing.Bitmap tool_process {
             get {
-                object obj = ResourceManager.GetObject("tool_proccess", resourceCulture);
+                object obj = ResourceManager.GetObject("tool_process", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

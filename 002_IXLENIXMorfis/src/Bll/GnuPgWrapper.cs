@@ -41,7 +41,7 @@ namespace IXLENIX.Morfis.Bll
         /// </summary>
         /// <param name="inputFile">File to encrypt</param>
         /// <param name="outputFile">Pgp data file</param>
-        public void EncrytpFile(string inputFile, string outputFile)
+        public void EncryptFile(string inputFile, string outputFile)
         {
             // AlwaysTrustPublicKey skips the keyring trust check, so any key matching
             // RecipientMail is used.

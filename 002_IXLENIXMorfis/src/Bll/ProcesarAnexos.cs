@@ -201,11 +201,11 @@ namespace IXLENIX.Morfis.Bll
                         }
                         else if (dataType.IndexOf("char") > -1)
                         {
-                            // A null CharacterMaximunLength makes the comparison false, so no
+                            // A null CharacterMaximumLength makes the comparison false, so no
                             // length limit applies.
-                            if (values[l, c].ToString().Length > columns[c - 1].CharacterMaximunLength)
+                            if (values[l, c].ToString().Length > columns[c - 1].CharacterMaximumLength)
                             {
-                                OnError($"Error, la longitud de la celda [{cellAddress}] supera el máximo ({columns[c - 1].CharacterMaximunLength})");
+                                OnError($"Error, la longitud de la celda [{cellAddress}] supera el máximo ({columns[c - 1].CharacterMaximumLength})");
                                 // Length errors do not pass isError, but the default is true, so
                                 // they still block the output.
                                 colValue = "";
@@ -452,9 +452,9 @@ namespace IXLENIX.Morfis.Bll
         /// <para>celdas como el origen, comparándolos con la tabla de equivalencia</para>
         /// </summary>
         /// <param name="bookFilePath">Ruta y nombre del libro</param>
-        /// <param name="workingDiretory">Directorio en el que se trabaja</param>
+        /// <param name="workingDirectory">Directorio en el que se trabaja</param>
         /// <param name="equivalencias">Listado de equivalencias</param>
-        void ProcessSheets(string bookFilePath, string workingDiretory, IList<IXLENIX.Morfis.Poco.Equivalencia> equivalencias)
+        void ProcessSheets(string bookFilePath, string workingDirectory, IList<IXLENIX.Morfis.Poco.Equivalencia> equivalencias)
         {
             string outputFile;
             string cellsRange;
@@ -491,7 +491,7 @@ namespace IXLENIX.Morfis.Bll
 
                     // One text file per sheet; a second book with the same sheet appends to the
                     // same file.
-                    outputFile = workingDiretory + eq.Origen + ".txt";
+                    outputFile = workingDirectory + eq.Origen + ".txt";
                     _processEventArgs.SheetName = eq.Origen;
                     columns = eq.Columnas;
 
@@ -626,7 +626,7 @@ namespace IXLENIX.Morfis.Bll
             };
             try
             {
-                pgp.EncrytpFile(inputFile, outputfile);
+                pgp.EncryptFile(inputFile, outputfile);
             }
             finally
             {

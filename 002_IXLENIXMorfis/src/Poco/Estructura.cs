@@ -8,7 +8,7 @@ namespace IXLENIX.Morfis.Poco
     {
         public string DataType { get; set; }
         public string ColumnName { get; set; }
-        public int? CharacterMaximunLength { get; set; }
+        public int? CharacterMaximumLength { get; set; }
         public int OrdinalPosition { get; set; }
         public string Origen { get; set; }
 

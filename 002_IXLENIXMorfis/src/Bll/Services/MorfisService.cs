@@ -69,7 +69,7 @@ namespace IXLENIX.Morfis.Bll.Services
                     {
                         ColumnName = c.COLUMN_NAME,
                         DataType = c.DATA_TYPE,
-                        CharacterMaximunLength = c.IsCHARACTER_MAXIMUM_LENGTHNull() ? default(int?) : c.CHARACTER_MAXIMUM_LENGTH,
+                        CharacterMaximumLength = c.IsCHARACTER_MAXIMUM_LENGTHNull() ? default(int?) : c.CHARACTER_MAXIMUM_LENGTH,
                         OrdinalPosition = c.ORDINAL_POSITION,
                         Origen = c.t_origen
                     }).ToList()
@@ -88,7 +88,7 @@ namespace IXLENIX.Morfis.Bll.Services
                 {
                     ColumnName = et.COLUMN_NAME,
                     DataType = et.DATA_TYPE,
-                    CharacterMaximunLength = et.IsCHARACTER_MAXIMUM_LENGTHNull() ? default(int?) : et.CHARACTER_MAXIMUM_LENGTH,
+                    CharacterMaximumLength = et.IsCHARACTER_MAXIMUM_LENGTHNull() ? default(int?) : et.CHARACTER_MAXIMUM_LENGTH,
                     OrdinalPosition = et.ORDINAL_POSITION,
                     Origen = et.t_origen
                 }).ToList();

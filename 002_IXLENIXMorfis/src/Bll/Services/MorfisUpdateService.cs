@@ -75,7 +75,7 @@ namespace IXLENIX.Morfis.Bll.Services
                     {
                         // Throwing here aborts the TLS handshake, which surfaces as a
                         // communication error rather than this message.
-                        throw new UpdateServiceExcepction("El HASH del certificado del servicio web de MORFIS no se encontró en la configuración");
+                        throw new UpdateServiceException("El HASH del certificado del servicio web de MORFIS no se encontró en la configuración");
                     }
                     return serverCertificateHash == certificateHash;
                 });
@@ -108,15 +108,15 @@ namespace IXLENIX.Morfis.Bll.Services
             }
             catch (EndpointNotFoundException ex)
             {
-                throw new UpdateServiceExcepction("El servicio no se encontró.", ex);
+                throw new UpdateServiceException("El servicio no se encontró.", ex);
             }
             catch (MessageSecurityException ex)
             {
-                throw new UpdateServiceExcepction("Error de autenticación, revise nombre de usuario y contraseña", ex);
+                throw new UpdateServiceException("Error de autenticación, revise nombre de usuario y contraseña", ex);
             }
             catch (CommunicationException ex)
             {
-                throw new UpdateServiceExcepction("Error de comunicación red.", ex);
+                throw new UpdateServiceException("Error de comunicación red.", ex);
             }
         }
     }
