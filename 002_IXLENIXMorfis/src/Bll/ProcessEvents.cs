@@ -1,8 +1,5 @@
 namespace IXLENIX.Morfis.Bll
 {
-    using Microsoft.Office.Interop.Excel;
-    using IXLENIX.Morfis.Dal;
-
     public enum MessageType
     {
         Information,
