@@ -121,8 +121,7 @@ namespace IXLENIX.Morfis
                 var s = PasswordTextBox.Text;
                 for (var i = 0; i < s.Length; i++)
                 {
-                    var c = s[i];
-                    passphrase.AppendChar(c);
+                    passphrase.AppendChar(s[i]);
                 }
                 DecryptFile(FilePathTextBox.Text, passphrase);
             }

@@ -133,7 +133,7 @@ namespace IXLENIX.Morfis.Bll
             DirectoryInfo di = new DirectoryInfo(path);
             // Only top-level .txt files count, matching what CompressFiles and DeleteFiles pick
             // up.
-            return di.GetFiles("*.txt", SearchOption.TopDirectoryOnly).Length == 0 ? false : true;
+            return di.GetFiles("*.txt", SearchOption.TopDirectoryOnly).Length > 0;
         }
 
         public static string RangeAddress(int row1, int col1, int row2, int col2)
@@ -154,7 +154,7 @@ namespace IXLENIX.Morfis.Bll
         {
             if (col <= 26)
             {
-                return ((char)(col + (int)('A' - 1))).ToString();
+                return ((char)(col + 'A' - 1)).ToString();
             }
 
             // Shifting by one makes 26 map to Z rather than carrying; for 52, col 51 gives 1 and
@@ -181,8 +181,8 @@ namespace IXLENIX.Morfis.Bll
                 string EmptyLine = new string('|', (totalColumns - 1));
                 int c, l;
 
-                // UTF8Encoding.Default is Encoding.Default, the system ANSI code page, not UTF-8.
-                textWriter = new StreamWriter(textFilePath, true, UTF8Encoding.Default);
+                // Encoding.Default is the system ANSI code page, not UTF-8.
+                textWriter = new StreamWriter(textFilePath, true, Encoding.Default);
                 for (l = 1; l <= values.GetLength(0); l++)
                 {
                     line.Clear();
@@ -433,7 +433,7 @@ namespace IXLENIX.Morfis.Bll
                     // its parameter.
                     ProcessSheets(bookFilePath, _workFolder, this.Equivalencias);
                 }
-                catch (FileNotFoundException ex)
+                catch (FileNotFoundException)
                 {
                     // A missing book is reported as an error and the loop continues with the next
                     // book.
@@ -454,7 +454,7 @@ namespace IXLENIX.Morfis.Bll
         /// <param name="bookFilePath">Ruta y nombre del libro</param>
         /// <param name="workingDirectory">Directorio en el que se trabaja</param>
         /// <param name="equivalencias">Listado de equivalencias</param>
-        void ProcessSheets(string bookFilePath, string workingDirectory, IList<IXLENIX.Morfis.Poco.Equivalencia> equivalencias)
+        void ProcessSheets(string bookFilePath, string workingDirectory, IList<Equivalencia> equivalencias)
         {
             string outputFile;
             string cellsRange;

@@ -44,7 +44,7 @@ namespace IXLENIX.Morfis.Bll
                 {
                     retVal = "En espera ...";
                 }
-                else if ((CurrentStep > 0) & (CurrentStep < TotalSteps - 5))
+                else if ((CurrentStep > 0) & (CurrentStep < TotalSteps - ProcesarAnexos.FIXED_SUBPROCESS_COUNT))
                 {
                     retVal = "Procesando " + BookName + "[" + SheetName + "]";
                 }
@@ -72,7 +72,7 @@ namespace IXLENIX.Morfis.Bll
                 else
                 {
                     // For 3 books, total 8; after step 2 progress is 0.25.
-                    return (float)CurrentStep / (float)_totalSteps;
+                    return (float)CurrentStep / _totalSteps;
                 }
             }
         }
