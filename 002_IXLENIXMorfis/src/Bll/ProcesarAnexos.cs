@@ -597,8 +597,6 @@ namespace IXLENIX.Morfis.Bll
                 {
                     archiveFile.CreateEntryFromFile(filePath, Path.GetFileName(filePath), CompressionLevel.Optimal);
                 }
-                archiveFile.Dispose();
-                archiveFile = null;
             }
             catch (Exception ex)
             {
@@ -606,7 +604,7 @@ namespace IXLENIX.Morfis.Bll
             }
             finally
             {
-                // Reached with the archive still open only when an entry failed.
+                // Disposing writes the archive and frees the file, also when an entry failed.
                 archiveFile?.Dispose();
             }
         }
